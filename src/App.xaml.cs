@@ -1,0 +1,8 @@
+namespace PCWiFi
+{
+    using System.Windows;
+
+    public partial class App : System.Windows.Application
+    {
+    }
+}

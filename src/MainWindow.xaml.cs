@@ -1,0 +1,122 @@
+using System;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Net.Sockets;
+
+namespace PCWiFi
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        TcpClient tcpClient;
+        NetworkStream networkStream;
+        bool opened = false;
+        /// <summary>
+        /// Fields stay null until the first successful connect; every handler checks opened first.
+        /// </summary>
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Sends stop before closing so the device is not left moving once the window is gone; this
+        /// runs only while a connection is open.
+        /// </summary>
+        private void Windows_Closed(object sender, EventArgs e)
+        {
+            if (opened)
+            {
+                Byte[] data = System.Text.Encoding.UTF8.GetBytes("S");
+                // Each command is one UTF-8 byte with no delimiter; the device reads single
+                // letters.
+                networkStream.Write(data, 0, data.Length);
+                networkStream.Close();
+                tcpClient.Close();
+                opened = false;
+                C.Content = "CONNECT";
+            }
+        }
+
+        private void C_Click(object sender, RoutedEventArgs e)
+        {
+            if (!opened)
+            {
+                try
+                {
+                    // The constructor connects synchronously, so the window blocks until the
+                    // device answers or the attempt fails.
+                    tcpClient = new TcpClient("169.254.1.1", 8001);
+                    networkStream = tcpClient.GetStream();
+                    // Set only after the stream is obtained, so a failed connect leaves every
+                    // command handler a no-op.
+                    opened = true;
+                    C.Content = "DISCONNECT";
+                }
+                catch (SocketException)
+                {
+                    MessageBox.Show("SOCKETEXCEPTION");
+                }
+            }
+            else
+            {
+                // Stop goes out before the stream closes, otherwise the device keeps its last
+                // command after disconnect.
+                Byte[] data = System.Text.Encoding.UTF8.GetBytes("S");
+                networkStream.Write(data, 0, data.Length);
+                networkStream.Close();
+                tcpClient.Close();
+                opened = false;
+                C.Content = "CONNECT";
+            }
+        }
+
+        private void S_Click(object sender, RoutedEventArgs e)
+        {
+            if (opened)
+            {
+                Byte[] data = System.Text.Encoding.UTF8.GetBytes("S");
+                networkStream.Write(data, 0, data.Length);
+            }
+        }
+
+        private void F_Click(object sender, RoutedEventArgs e)
+        {
+            if (opened)
+            {
+                Byte[] data = System.Text.Encoding.UTF8.GetBytes("F");
+                networkStream.Write(data, 0, data.Length);
+            }
+        }
+
+        private void B_Click(object sender, RoutedEventArgs e)
+        {
+            if (opened)
+            {
+                Byte[] data = System.Text.Encoding.UTF8.GetBytes("B");
+                networkStream.Write(data, 0, data.Length);
+            }
+        }
+
+        private void L_Click(object sender, RoutedEventArgs e)
+        {
+            if (opened)
+            {
+                Byte[] data = System.Text.Encoding.UTF8.GetBytes("L");
+                networkStream.Write(data, 0, data.Length);
+            }
+        }
+
+        private void R_Click(object sender, RoutedEventArgs e)
+        {
+            if (opened)
+            {
+                Byte[] data = System.Text.Encoding.UTF8.GetBytes("R");
+                networkStream.Write(data, 0, data.Length);
+            }
+        }
+    }
+}
