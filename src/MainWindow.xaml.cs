@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -49,7 +50,7 @@ namespace PCWiFi
                 {
                     // The constructor connects synchronously, so the window blocks until the
                     // device answers or the attempt fails.
-                    tcpClient = new TcpClient("169.254.1.1", 8001);
+                    tcpClient = new TcpClient(ConfigurationManager.AppSettings["DeviceAddress"], 8001);
                     networkStream = tcpClient.GetStream();
                     // Set only after the stream is obtained, so a failed connect leaves every
                     // command handler a no-op.
