@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.IO;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -34,7 +35,15 @@ namespace PCWiFi
                 Byte[] data = System.Text.Encoding.UTF8.GetBytes("S");
                 // Each command is one UTF-8 byte with no delimiter; the device reads single
                 // letters.
-                networkStream.Write(data, 0, data.Length);
+                try
+                {
+                    networkStream.Write(data, 0, data.Length);
+                }
+                catch (IOException)
+                {
+                    // The device has already dropped the connection: no stop can reach it, but
+                    // the stream and socket still close.
+                }
                 networkStream.Close();
                 tcpClient.Close();
                 opened = false;
@@ -67,7 +76,15 @@ namespace PCWiFi
                 // Stop goes out before the stream closes, otherwise the device keeps its last
                 // command after disconnect.
                 Byte[] data = System.Text.Encoding.UTF8.GetBytes("S");
-                networkStream.Write(data, 0, data.Length);
+                try
+                {
+                    networkStream.Write(data, 0, data.Length);
+                }
+                catch (IOException)
+                {
+                    // The device has already dropped the connection: no stop can reach it, but
+                    // the stream and socket still close.
+                }
                 networkStream.Close();
                 tcpClient.Close();
                 opened = false;
@@ -80,7 +97,14 @@ namespace PCWiFi
             if (opened)
             {
                 Byte[] data = System.Text.Encoding.UTF8.GetBytes("S");
-                networkStream.Write(data, 0, data.Length);
+                try
+                {
+                    networkStream.Write(data, 0, data.Length);
+                }
+                catch (IOException)
+                {
+                    MessageBox.Show("SOCKETEXCEPTION");
+                }
             }
         }
 
@@ -89,7 +113,14 @@ namespace PCWiFi
             if (opened)
             {
                 Byte[] data = System.Text.Encoding.UTF8.GetBytes("F");
-                networkStream.Write(data, 0, data.Length);
+                try
+                {
+                    networkStream.Write(data, 0, data.Length);
+                }
+                catch (IOException)
+                {
+                    MessageBox.Show("SOCKETEXCEPTION");
+                }
             }
         }
 
@@ -98,7 +129,14 @@ namespace PCWiFi
             if (opened)
             {
                 Byte[] data = System.Text.Encoding.UTF8.GetBytes("B");
-                networkStream.Write(data, 0, data.Length);
+                try
+                {
+                    networkStream.Write(data, 0, data.Length);
+                }
+                catch (IOException)
+                {
+                    MessageBox.Show("SOCKETEXCEPTION");
+                }
             }
         }
 
@@ -107,7 +145,14 @@ namespace PCWiFi
             if (opened)
             {
                 Byte[] data = System.Text.Encoding.UTF8.GetBytes("L");
-                networkStream.Write(data, 0, data.Length);
+                try
+                {
+                    networkStream.Write(data, 0, data.Length);
+                }
+                catch (IOException)
+                {
+                    MessageBox.Show("SOCKETEXCEPTION");
+                }
             }
         }
 
@@ -116,7 +161,14 @@ namespace PCWiFi
             if (opened)
             {
                 Byte[] data = System.Text.Encoding.UTF8.GetBytes("R");
-                networkStream.Write(data, 0, data.Length);
+                try
+                {
+                    networkStream.Write(data, 0, data.Length);
+                }
+                catch (IOException)
+                {
+                    MessageBox.Show("SOCKETEXCEPTION");
+                }
             }
         }
     }
