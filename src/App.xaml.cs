@@ -2,7 +2,7 @@ namespace PCWiFi
 {
     using System.Windows;
 
-    public partial class App : System.Windows.Application
+    public partial class App : Application
     {
     }
 }
